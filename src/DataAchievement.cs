@@ -3,6 +3,9 @@
 /// checking.
 /// </summary>
 public class DataAchievement{
+
+	public enum Achievement { ac0, ac1, ac2, ac3, ac4, ac5, ac6, ac7, ac8, ac9, ac10, ac11, ac12, ac13, ac14, ac15,
+		ac16, ac17, ac18, ac19, ac20, ac21, ac22, ac23, ac24, ac25, ac26, ac27, ac28, ac29, ac30 }
 	
 	public int ID;
 	public string Name;

@@ -12,9 +12,9 @@ public class UmengSdk : MonoBehaviour
     public string channelid;
 
     /// <summary>
-    /// Not read by any method here; BuyGun reports the gun by its index as a string.
+    /// The weapon names, read by DataMgr; BuyGun reports the gun by its index as a string.
     /// </summary>
-    private string[] _gunName = new string[]
+    internal static string[] _gunName = new string[]
     {
         "Revolver",
         "Venom Gun",

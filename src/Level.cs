@@ -1,0 +1,7 @@
+/// <summary>
+/// Achievement tier.
+/// </summary>
+public enum Level
+{
+    LOW
+}
