@@ -603,7 +603,7 @@ public class Gun : MonoBehaviour {
 			//连续游戏
 			System.Globalization.DateTimeFormatInfo dtFormat=new System.Globalization.DateTimeFormatInfo();
 			dtFormat.ShortDatePattern="yyyyMMdd";
-			System.DateTime t1 = System.Convert.ToDateTime(today,dtFormat);
+			System.DateTime t1 = System.DateTime.ParseExact(today,dtFormat.ShortDatePattern,dtFormat);
 			System.DateTime t2;
 			// The streak grows only when the previous play day was exactly yesterday; a gap or an
 			// unparsable stored date restarts it at 1.

@@ -231,7 +231,7 @@ public class GunTaskCard : MonoBehaviour
             else
             {
                 int iSocre = 0;
-                for (int iTemp = 4; iTemp < 7; ++iTemp)
+                for (int iTemp = 5; iTemp < 8; ++iTemp)
                 {
                     if ((int)taskProperties[iTemp].GetValue(task, null) >= (int)taskProperties[iTemp].GetValue(UITask.Instance.StandardTask[task.ID], null))
                     {
@@ -279,7 +279,7 @@ public class GunTaskCard : MonoBehaviour
             else
             {
                 int iSocre = 0;
-                for (int iTemp = 7; iTemp < 10; ++iTemp)
+                for (int iTemp = 8; iTemp < 11; ++iTemp)
                 {
                     if ((int)taskProperties[iTemp].GetValue(task, null) >= (int)taskProperties[iTemp].GetValue(UITask.Instance.StandardTask[task.ID], null))
                     {

@@ -515,12 +515,12 @@ public class MainGame : MonoBehaviour {
 		overAwardObj.SetActive(true);
 	}
 	private void Tongji(){
-		// Runs over 100 coins also add to the 200 counter. The 50 counter counts only runs of 51
-		// to 100 coins.
+		// Each run counts once, in the highest band it reached: 51 to 100, 101 to 200, or over 200
+		// coins.
 		if(gameGetJinbiCount>200){
 			DataMgr.getPtr().setOneGameGetCionCount200(DataMgr.getPtr().getOneGameGetCionCount200()+1);
 		}else if(gameGetJinbiCount>100){
-			DataMgr.getPtr().setOneGameGetCionCount200(DataMgr.getPtr().getOneGameGetCionCount200()+1);
+			DataMgr.getPtr().setOneGameGetCionCount100(DataMgr.getPtr().getOneGameGetCionCount100()+1);
 		}else if(gameGetJinbiCount>50){
 			DataMgr.getPtr().setOneGameGetCionCount50(DataMgr.getPtr().getOneGameGetCionCount50()+1);
 		}

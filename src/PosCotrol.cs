@@ -48,7 +48,7 @@ public class PosCotrol : MonoBehaviour {
 		//父类的位置会倒退地减少175位置
 		float tempMinX = Mathf.Abs(childRectTransform[0].transform.localPosition.x+curRectTransform.localPosition.x);
 		//如果偏移的数值过大，大于175，当前可能不是第一支枪，可能是第2支或者是第3支，
-		if(tempMinX>175)
+		if(tempMinX>=175)
 		{
 			// Distances shrink while walking toward the centred weapon and grow after it, so the
 			// first increase marks the previous index as nearest; if none increases, the last
@@ -154,7 +154,7 @@ public class PosCotrol : MonoBehaviour {
 		//父类的位置会倒退地减少175位置
 		float tempMinX = Mathf.Abs(childRectTransform[0].transform.localPosition.x+curRectTransform.localPosition.x);
 		//如果偏移的数值过大，大于175，当前可能不是第一支枪，可能是第2支或者是第3支，
-		if(tempMinX>175)
+		if(tempMinX>=175)
 		{
 			for(int i=1;i<childRectTransform.Length;i++)
 			{

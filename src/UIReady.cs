@@ -91,8 +91,8 @@ public class UIReady : MonoBehaviour
             myDateTimeFormat.ShortDatePattern = "yyyyMMdd";
             // Both strings are parsed as dates so the day gap can be measured across month and
             // year boundaries.
-            System.DateTime date1 = System.Convert.ToDateTime(timenow, myDateTimeFormat);
-            System.DateTime date2 = System.Convert.ToDateTime(DataMgr.getPtr().getLastLoginTime(), myDateTimeFormat);
+            System.DateTime date1 = System.DateTime.ParseExact(timenow, myDateTimeFormat.ShortDatePattern, myDateTimeFormat);
+            System.DateTime date2 = System.DateTime.ParseExact(DataMgr.getPtr().getLastLoginTime(), myDateTimeFormat.ShortDatePattern, myDateTimeFormat);
             System.TimeSpan sp = date1.Subtract(date2);
             int logday = 0;
             // Only a gap of exactly one day extends the streak; a longer gap restarts it at day 1.
@@ -431,8 +431,8 @@ public class UIReady : MonoBehaviour
             string lasttimenowDay = DataMgr.getPtr().getLastAdsOnlineTime().Substring(0, 8);
             System.Globalization.DateTimeFormatInfo myDateTimeFormat = new System.Globalization.DateTimeFormatInfo();
             myDateTimeFormat.ShortDatePattern = "yyyyMMddHHmmss";
-            System.DateTime date1 = System.Convert.ToDateTime(timenow, myDateTimeFormat);
-            System.DateTime date2 = System.Convert.ToDateTime(DataMgr.getPtr().getLastAdsOnlineTime(), myDateTimeFormat);
+            System.DateTime date1 = System.DateTime.ParseExact(timenow, myDateTimeFormat.ShortDatePattern, myDateTimeFormat);
+            System.DateTime date2 = System.DateTime.ParseExact(DataMgr.getPtr().getLastAdsOnlineTime(), myDateTimeFormat.ShortDatePattern, myDateTimeFormat);
             System.TimeSpan sp = date1.Subtract(date2);
             // Within four hours of the last gift video nothing happens, even while the countdown
             // is still running.
@@ -601,6 +601,17 @@ public class UIReady : MonoBehaviour
         {
             TotalAdsSdkManager.Instance.ShowInterstitial(2);
         }
+    }
+    public void ShopBtn()
+    {
+        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+        gameObject.SetActive(false);
+        bool[] bHave = new bool[DataMgr.MAX_GUN_COUNT];
+        for (int index = 0; index < DataMgr.MAX_GUN_COUNT; index++)
+        {
+            bHave[index] = DataMgr.getPtr().dataGun[index].getIsHave() == 1;
+        }
+        shopUI.Init(DataMgr.getPtr().getJINBI(), posControl.GetCurIndexGun(), bHave);
     }
     public void PlayGameBtn(int index = -1)
     {

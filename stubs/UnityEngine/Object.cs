@@ -279,6 +279,7 @@ namespace UnityEngine
                 {
                     var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                     copy.Attach(clone);
+                    EngineLoop.Register(copy);
                     map[c] = copy;
                 }
             }
