@@ -46,6 +46,22 @@ public class DataMgrTests : GameTest
     }
 
     [Fact]
+    public void GunRecordKeepsOnlyRisesAndSavesOnlyWhenOneRose()
+    {
+        DataMgr data = DataMgr.getPtr();
+        data.dataGun[4].setData(100, 10, 2);
+        data.dataGun[4].setData(50, 20, 1);
+        Assert.Equal("0_100_20_2_0", PlayerPrefs.GetString("gundata_4"));
+
+        PlayerPrefs.SetString("gundata_4", "1_5_6_7");
+        data.dataGun[4].setData(90, 5, 0);
+        Assert.Equal("1_5_6_7", PlayerPrefs.GetString("gundata_4"));
+        data.ReadAllData();
+        Assert.Equal(6, data.dataGun[4].getMaxGunFireCount());
+        Assert.Equal(0, data.dataGun[4].getBuyForAdsCount());
+    }
+
+    [Fact]
     public void WeaponTraitsFollowTheTables()
     {
         DataMgr data = DataMgr.getPtr();
