@@ -154,10 +154,8 @@ public static class SceneBuilder
 
     static UITask BuildTasks(Transform r)
     {
-        GameObject panel = Node(r, "task");
-        panel.SetActive(false);
-        var ui = panel.AddComponent<UITask>();
-        Transform t = panel.transform;
+        var ui = Panel<UITask>(r, "task");
+        Transform t = ui.transform;
         ui.coinCount = Label(t, "coin", "0");
         Button(t, "close", ui.CloseUI);
         Sprite[] stars = Sprites("star", 2);
@@ -203,10 +201,8 @@ public static class SceneBuilder
     static UIAchievement BuildAchievements(Transform r)
     {
         const int count = 31;
-        GameObject panel = Node(r, "achievement");
-        panel.SetActive(false);
-        var ui = panel.AddComponent<UIAchievement>();
-        Transform t = panel.transform;
+        var ui = Panel<UIAchievement>(r, "achievement");
+        Transform t = ui.transform;
         ui.CoinText = Label(t, "coin", "0");
         Button(t, "close", ui.CloseUI);
         ui.rectScroolRectTrans = (RectTransform)Node(t, "scroll").transform;
@@ -242,10 +238,8 @@ public static class SceneBuilder
 
     static UIShop BuildShop(Transform r)
     {
-        GameObject panel = Node(r, "shop");
-        panel.SetActive(false);
-        var ui = panel.AddComponent<UIShop>();
-        Transform t = panel.transform;
+        var ui = Panel<UIShop>(r, "shop");
+        Transform t = ui.transform;
         ui.coinText = Label(t, "coin", "0");
         Button(t, "close", ui.CloseUI);
         ui.rectScroolRectTrans = (RectTransform)Node(t, "scroll", 0f, -100f).transform;
@@ -262,10 +256,8 @@ public static class SceneBuilder
 
     static UISet BuildSettings(Transform r)
     {
-        GameObject panel = Node(r, "set");
-        panel.SetActive(false);
-        var ui = panel.AddComponent<UISet>();
-        Transform t = panel.transform;
+        var ui = Panel<UISet>(r, "set");
+        Transform t = ui.transform;
         ui.SoundText = Label(Button(t, "sound", ui.SoundsXYBtn).transform, "text", "");
         ui.VibrationText = Label(Button(t, "vibration", ui.VibrationXYBtn).transform, "text", "");
         Button(t, "restore", ui.RestorePurchasesXYBtn);
@@ -276,10 +268,8 @@ public static class SceneBuilder
 
     static EverydayLoginReward BuildLogin(Transform r, Transform prefabs)
     {
-        GameObject panel = Node(r, "login");
-        panel.SetActive(false);
-        var ui = panel.AddComponent<EverydayLoginReward>();
-        Transform t = panel.transform;
+        var ui = Panel<EverydayLoginReward>(r, "login");
+        Transform t = ui.transform;
         ui.coinText = Label(t, "coin", "0");
         ui.GiftIcon = Picture(t, "giftIcon", null);
         ui.DayBottomText = Label(t, "day", "");
@@ -524,6 +514,14 @@ public static class SceneBuilder
 
         root.SetActive(true);
         return root;
+    }
+
+    /// <summary>A panel the scene holds closed.</summary>
+    static T Panel<T>(Transform parent, string name) where T : Component
+    {
+        GameObject panel = Node(parent, name);
+        panel.SetActive(false);
+        return panel.AddComponent<T>();
     }
 
     static GameObject Node(Transform parent, string name, float x = 0f, float y = 0f, float width = 100f, float height = 100f)

@@ -47,7 +47,7 @@ public class PosCotrol : MonoBehaviour {
 		//取第一把枪，并获取到gunshow位置到中间的距离，GunSelectShow预设最开始是在0位置，每滑一下就会增加175的位置，而
 		//父类的位置会倒退地减少175位置
 		float tempMinX = Mathf.Abs(childRectTransform[0].transform.localPosition.x+curRectTransform.localPosition.x);
-		//如果偏移的数值过大，大于175，当前可能不是第一支枪，可能是第2支或者是第3支，
+		//如果偏移的数值过大，大于等于175，当前可能不是第一支枪，可能是第2支或者是第3支，
 		if(tempMinX>=175)
 		{
 			// Distances shrink while walking toward the centred weapon and grow after it, so the
@@ -153,7 +153,7 @@ public class PosCotrol : MonoBehaviour {
 		//取第一把枪，并获取到gunshow位置到中间的距离，GunSelectShow预设最开始是在0位置，每滑一下就会增加175的位置，而
 		//父类的位置会倒退地减少175位置
 		float tempMinX = Mathf.Abs(childRectTransform[0].transform.localPosition.x+curRectTransform.localPosition.x);
-		//如果偏移的数值过大，大于175，当前可能不是第一支枪，可能是第2支或者是第3支，
+		//如果偏移的数值过大，大于等于175，当前可能不是第一支枪，可能是第2支或者是第3支，
 		if(tempMinX>=175)
 		{
 			for(int i=1;i<childRectTransform.Length;i++)

@@ -86,7 +86,6 @@ namespace AudienceNetwork
         public FBAdDelegate InterstitialAdDidLoad;
         public FBAdErrorDelegate InterstitialAdDidFailWithError;
         public FBAdDelegate InterstitialAdDidClick;
-        public FBAdDelegate InterstitialAdDidClose;
 
         public InterstitialAd(string placementId) : base(placementId)
         {
@@ -94,6 +93,6 @@ namespace AudienceNetwork
 
         protected override void Loaded() { InterstitialAdDidLoad?.Invoke(); }
         protected override void Failed(string error) { InterstitialAdDidFailWithError?.Invoke(error); }
-        protected override void Shown() { InterstitialAdDidClose?.Invoke(); }
+        protected override void Shown() { }
     }
 }

@@ -17,7 +17,6 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 
@@ -28,8 +27,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type = "coins";
-        public double Amount = 1;
     }
 
     public abstract class MobileAd
@@ -82,8 +79,6 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : MobileAd
     {
-        public event EventHandler<EventArgs> OnAdClosed;
-
         public InterstitialAd(string adUnitId) : base(adUnitId)
         {
         }
@@ -94,7 +89,6 @@ namespace GoogleMobileAds.Api
             {
                 loaded = false;
                 Print("shows interstitial");
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
             }
         }
     }

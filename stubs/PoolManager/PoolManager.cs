@@ -98,7 +98,7 @@ namespace PathologicalGames
             return instance;
         }
 
-        public Transform Spawn(Transform prefab, Vector3 position, Quaternion rotation, Transform parent)
+        Transform Spawn(Transform prefab, Vector3 position, Quaternion rotation, Transform parent)
         {
             Transform instance = Spawn(prefab, parent);
             instance.position = position;

@@ -60,21 +60,12 @@ namespace UnityEngine
         {
             // One scene only: nothing is ever unloaded.
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         bool active = true;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name, params Type[] componentTypes)
         {
@@ -217,11 +208,6 @@ namespace UnityEngine
             coroutines.Add(coroutine);
             EngineLoop.Step(this, coroutine);
             return coroutine;
-        }
-
-        public void StopAllCoroutines()
-        {
-            coroutines.Clear();
         }
 
         public static void print(object message)
