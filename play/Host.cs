@@ -142,6 +142,11 @@ public class Host
                 screen.AppendLine(PathOf(text.transform) + ": " + text.text.Replace("\r\n", " | ").Replace("\n", " | "));
             }
         }
+        foreach (Transform gun in Descendants(top).Where(g => g.GetComponent<Gun>() != null && g.gameObject.activeInHierarchy))
+        {
+            screen.AppendLine(PathOf(gun) + ": at " + gun.localPosition.x.ToString("F0") + "," + gun.localPosition.y.ToString("F0")
+                + ", turned " + gun.localEulerAngles.z.ToString("F0") + " degrees (230 points the muzzle straight down)");
+        }
         screen.AppendLine("open: " + string.Join(", ", Panels.Where(p => Root.transform.Find(p) != null && IsOpen(p))));
         return screen.ToString();
     }

@@ -14,7 +14,7 @@ public static class Program
   release PATH    the finger up again (a tap if it was down less than 0.5 s)
   drag DX         swipe the weapon carousel by DX units
   wait SECONDS    run the game for that much game time (60 frames a second)
-  show [PATH]     print the texts on screen under PATH and the open panels
+  show [PATH]     print the texts on screen under PATH, the gun in a run and the open panels
   pause / resume  the app goes to the background / comes back
   help, quit";
 

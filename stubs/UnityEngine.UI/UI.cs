@@ -95,10 +95,5 @@ namespace UnityEngine.UI
         {
             vertices[i] = vertex;
         }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i)
-        {
-            vertex = vertices[i];
-        }
     }
 }
