@@ -22,7 +22,6 @@ public class Host
     };
 
     public readonly GameObject Root;
-    PointerHandlers pressed;
 
     Host(GameObject root)
     {
@@ -39,7 +38,7 @@ public class Host
 
     public Transform Find(string path)
     {
-        Transform found = Root.transform.Find(path);
+        Transform found = path == null ? null : Root.transform.Find(path);
         if (found == null)
         {
             throw new ArgumentException("nothing at " + path);
@@ -55,29 +54,34 @@ public class Host
         {
             throw new ArgumentException("no button on screen at " + path);
         }
-        button.onClick.Invoke();
+        Handle(button.onClick.Invoke);
         Wait(FrameSeconds);
+    }
+
+    PointerHandlers Pointer(string path)
+    {
+        PointerHandlers handlers = Find(path).GetComponent<PointerHandlers>();
+        if (handlers == null || !handlers.gameObject.activeInHierarchy)
+        {
+            throw new ArgumentException("nothing to press on screen at " + path);
+        }
+        return handlers;
     }
 
     public void Press(string path)
     {
-        pressed = Find(path).GetComponent<PointerHandlers>();
-        if (pressed == null || !pressed.gameObject.activeInHierarchy)
-        {
-            throw new ArgumentException("nothing to press on screen at " + path);
-        }
+        PointerHandlers pressed = Pointer(path);
         Input.SetTouch(TouchPhase.Began);
-        pressed.Down();
+        Handle(pressed.Down);
         Wait(FrameSeconds);
     }
 
     /// <summary>Lifts the finger: the up handler, a tap if it was down less than half a second, and a frame in which Input sees the touch end.</summary>
     public void Release(string path)
     {
-        PointerHandlers handlers = Find(path).GetComponent<PointerHandlers>();
+        PointerHandlers handlers = Pointer(path);
         Input.SetTouch(TouchPhase.Ended);
-        handlers.Up();
-        pressed = null;
+        Handle(handlers.Up);
         EngineLoop.RunFrame(FrameSeconds);
         Input.SetTouch(null);
     }
@@ -117,6 +121,19 @@ public class Host
     {
         EngineLoop.SendApplicationPause(paused);
         Wait(FrameSeconds);
+    }
+
+    /// <summary>As Unity's event system does, an exception in a handler is logged and the game goes on.</summary>
+    static void Handle(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
     }
 
     /// <summary>The text of the label at path.</summary>
