@@ -66,6 +66,7 @@ public class UITask : MonoBehaviour
     public void CloseUI()
     {
         transform.parent.Find("readybg").gameObject.SetActive(true);
+        transform.parent.Find("readybg").GetComponent<UIReady>().FreshData(false);
         gameObject.SetActive(false);
         transform.root.GetComponent<SoundMgr>().PlayUIChange();
 

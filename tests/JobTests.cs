@@ -225,7 +225,10 @@ public class JobTests : GameTest
         Assert.Equal(50, Data.getJINBI());
         Assert.Equal("50", host.Text("task/coin"));
         Assert.False(host.IsOpen("task/cards/card0/challenge0/award"));
+        host.Click("task/close");
+        Assert.Equal("50", host.Text("readybg/coin"));
 
+        host.Click("readybg/taskBtn");
         host.Click("task/cards/card0/challenge0");
         Assert.Equal(50, Data.getJINBI());
         Assert.Equal("CHALLENGE\n1", host.Text("task/popup/title"));
