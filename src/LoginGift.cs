@@ -38,8 +38,8 @@ public class LoginGift : MonoBehaviour
             _giftCount.transform.parent.gameObject.SetActive(true);
             _giftImage.sprite = EverydayLoginReward.CoinSprite;
             _giftCount.text = EverydayLoginReward.DataGifts[id].GiftCount.ToString();
-            // Replaces the TODAY or DAY label set above for coin slots with index at or past id.
-            if (index >= id)
+            // Replaces the DAY label set above for coin slots before today (index past id).
+            if (index > id)
             {
                 _date.text = "CLAIMED";
             }

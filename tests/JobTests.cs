@@ -71,6 +71,14 @@ public class JobTests : GameTest
         Assert.Equal(2, Data.getContinueDaysLogin());
         Assert.Equal(Today, Data.getLastLoginTime());
         Assert.Contains("pay LOGIN item=21 amount=1 price=0", Umeng.Analytics.Events);
+
+        EngineLoop.Reset();
+        Data.setLastLoginTime(DaysAgo(1));
+        host = StartGame(loggedInToday: false);
+        Assert.Equal("DAY 3", host.Text("login/day"));
+        Transform tiles = host.Find("login/grid");
+        Assert.Equal("CLAIMED", tiles.GetChild(0).Find("date").GetComponent<Text>().text);
+        Assert.Equal("TODAY", tiles.GetChild(2).Find("date").GetComponent<Text>().text);
     }
 
     [Fact]
