@@ -48,6 +48,10 @@ public class FacebookInterstitialAd : MonoBehaviour
 
     private void LoadInterstitial(string strid)
     {
+        if (interstitialAd != null)
+        {
+            interstitialAd.Dispose();
+        }
         interstitialAd = new AudienceNetwork.InterstitialAd(strid);
         interstitialAd.Register(this.gameObject);
         interstitialAd.InterstitialAdDidLoad = () => {

@@ -54,6 +54,10 @@ public class FacebookRewardedVideoAd : MonoBehaviour
 
     private void LoadRewardedVideo(string strid)
     {
+        if (rewardedVideoAd != null)
+        {
+            rewardedVideoAd.Dispose();
+        }
         rewardedVideoAd = new RewardedVideoAd(strid);
         // Register the ad with this MonoBehaviour to receive callbacks.
         // NOTE: Call Register before trying to load or show the ad!

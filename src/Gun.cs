@@ -97,10 +97,10 @@ public class Gun : MonoBehaviour {
 			// non-negative for angles down to -760. Example: z=230 gives (230+40+720)%360 = 270,
 			// muzzle straight down.
 			float fRealAnglar = (fAnglar + GUN_ROT_DEFAULT + 720) % 360;
-			// Each quadrant splits into VelocityOneQuadrant.Length equal bands, but 90 / Length is
-			// integer division, so lengths that don't divide 90 give narrower bands and a zero
-			// length divides by zero. Example: length 3, angle 100 gives band 100/30 = 3.
-			int fRealType = (int)(fRealAnglar / (90 / VelocityOneQuadrant.Length));
+			// Each quadrant splits into VelocityOneQuadrant.Length equal bands of 90 / Length
+			// degrees, so the bands line up with the quadrants for any nonzero length. Example:
+			// length 3, angle 100 gives band 100/30 = 3.
+			int fRealType = (int)(fRealAnglar / (90f / VelocityOneQuadrant.Length));
 
 			// Clamps the top band so an angle just under 360 can't index past the table, which
 			// holds exactly Length*4 entries.

@@ -362,8 +362,8 @@ public class GunShow : MonoBehaviour
             {
                 if(gunType == 17)
                 {
-                    // Type 17 leaves the loop through "fire2" instead of "end". "fire2" has no
-                    // Complete branch, so the ZidanAnim and sound cleanup is done right here.
+                    // Type 17 leaves the loop through "fire2" instead of "end". The ZidanAnim and
+                    // sound cleanup is done right here; "fire2" then completes like "end".
                     GunAnim.AnimationState.SetAnimation(0, "fire2", false);
                 }
                 else
@@ -406,7 +406,7 @@ public class GunShow : MonoBehaviour
                 }
             }
         }
-        else if (trackEntry.animation.name == "end")
+        else if (trackEntry.animation.name == "end" || trackEntry.animation.name == "fire2")
         {
             if (gunType == 2 || gunType == 9 || gunType == 17 || gunType == 24)
             {
@@ -460,11 +460,11 @@ public class GunShow : MonoBehaviour
 
     private void Update()
     {
-        // Only the first touch is checked. Releasing it anywhere on screen sets the stop flag on
-        // every GunShow instance that is updating.
+        // Only the first touch is checked. Releasing it anywhere on screen, or the system
+        // cancelling it, sets the stop flag on every GunShow instance that is updating.
         if (Input.touchCount > 0)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
             {
                 FireEnd();
             }

@@ -139,12 +139,12 @@ public class MainGame : MonoBehaviour {
 
 	void UpdateShake(){
 		if(shakeSwitch){
-			shakeRectTransform.localPosition=new Vector3(UnityEngine.Random.Range(0,shake*2)-shake,transform.position.y,transform.position.z);
+			shakeRectTransform.localPosition=new Vector3(UnityEngine.Random.Range(0,shake*2)-shake,0,0);
 			shake=shake/1.2f;
 			if(shake<1){
 				shake=0;
 				shakeSwitch=false;
-				transform.GetComponent<RectTransform>().localPosition=new Vector3(0,0,0);
+				shakeRectTransform.localPosition=new Vector3(0,0,0);
 			}
 		}
 	}
@@ -691,10 +691,10 @@ public class MainGame : MonoBehaviour {
 							if(tempO!=null){
 								float tempY=tempR.localPosition.y+tempG.parent.GetComponent<RectTransform>().localPosition.y;
 								// An obstacle is cleared only if its box overlaps the central
-								// one-screen band.
+								// one-screen band; bombs and blocks are removed without a hit.
 								if(tempY-tempR.sizeDelta.y/2f<ScreenHeight/2f){
 									if(tempY+tempR.sizeDelta.y/2f>-ScreenHeight/2f){
-                                        TriggerBack(tempG,true);
+                                        TriggerBack(tempG,false);
                                     }
 								}
 							}
@@ -841,7 +841,7 @@ public class MainGame : MonoBehaviour {
                 tempT.GetComponent<RectTransform>().localPosition = colliderTransform.GetComponent<RectTransform>().localPosition;
 				DataMgr.getPtr().setAllGetSpeedUpCount(DataMgr.getPtr().getAllGetSpeedUpCount()+1);
 
-            }else if(tempO.type==2){
+            }else if(tempO.type==2&&bReal){
                 gameGetBombCount++;
 				if(curGun.IsHaveHudun()&&DataMgr.getPtr().getHudunCount()>0){
 					DataMgr.getPtr().setHudunCount(DataMgr.getPtr().getHudunCount()-1);
@@ -862,7 +862,7 @@ public class MainGame : MonoBehaviour {
 				Transform tempT = PathologicalGames.PoolManager.Pools["Obstacles"].Spawn(obsTransform[tempO.type+6], colliderTransform.parent);
 				tempT.GetComponent<Obstacle>().StartDead(this);
 				tempT.GetComponent<RectTransform>().localPosition = colliderTransform.GetComponent<RectTransform>().localPosition;
-			}else if(tempO.type==3){
+			}else if(tempO.type==3&&bReal){
 				if(curGun.IsHaveHudun()&&DataMgr.getPtr().getHudunCount()>0){
 					DataMgr.getPtr().setHudunCount(DataMgr.getPtr().getHudunCount()-1);
 					HudunCountText.text = DataMgr.getPtr().getHudunCount()+"";
@@ -939,8 +939,10 @@ public class MainGame : MonoBehaviour {
 		}
 	}
 	private void ReduceShowBlood(){
-		// This assumes health is above zero. FireStart ends the game at zero, but a bomb hit at
-		// zero would index -1.
+		// A hit at zero health costs nothing more; FireStart ends the game at zero.
+		if(gameCanUseBloodCount<=0){
+			return;
+		}
 		gameCanUseBloodCount--;
 		bloodList[gameCanUseBloodCount].SetActive(false);
 	}

@@ -48,6 +48,7 @@ public class ParticleObj : MonoBehaviour
 			this.transform.gameObject.SetActive(false);
 			this.transform.gameObject.SetActive(true);
 			this.bNeedHide = !bLoop;
+			this.fTime = 0;
 
 
 

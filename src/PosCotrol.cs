@@ -141,7 +141,7 @@ public class PosCotrol : MonoBehaviour {
 	void Update () 
 	{
 		if (Input.touchCount > 0) {
-			if(Input.GetTouch(0).phase == TouchPhase.Ended)
+			if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 			{
 				bAnxia = false;
 			}
@@ -185,7 +185,7 @@ public class PosCotrol : MonoBehaviour {
 		//以下逻辑专门动画处理
 
 		if (Input.touchCount > 0) {
-			if(Input.GetTouch(0).phase == TouchPhase.Ended)
+			if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 			{
 				bAnxia = false;
 			}

@@ -111,8 +111,9 @@ public class UIAchievement : MonoBehaviour
         // edge they scroll to.
         maskRectTrans.sizeDelta = new Vector2(maskRectTrans.sizeDelta.x, Screen.height * 540 / Screen.width + rectScroolRectTrans.localPosition.y);
         _instance = this;
-        // The popup's close button hides the popup and plays the UI sound. Each run of Awake adds
-        // one more listener here.
+        // The popup's close button hides the popup and plays the UI sound. Old listeners are
+        // cleared first, so InitUI running Awake again leaves a single one.
+        _popUpButton.onClick.RemoveAllListeners();
         _popUpButton.onClick.AddListener(() =>
         {
             _popUp.SetActive(false);

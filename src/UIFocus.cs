@@ -8,8 +8,16 @@ public class UIFocus : MonoBehaviour
 {
 
     public bool bShowAds;
+    static UIFocus _instance;
     void Awake()
     {
+        // A scene loaded again brings a new copy; as TotalAdsSdkManager keeps the newest, the
+        // older persistent copy is destroyed so only one shows interstitials.
+        if (_instance != null && _instance != this)
+        {
+            Destroy(_instance.gameObject);
+        }
+        _instance = this;
         DontDestroyOnLoad(gameObject);
     }
 

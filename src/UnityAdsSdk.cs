@@ -86,11 +86,11 @@ public class UnityAdsSdk : MonoBehaviour
                 }
                 break;
             case ShowResult.Failed:
+                // Every failure schedules a retry, whether or not a failure callback was supplied.
+                fNeedLoadTime = 0f;
+                bNeedLoad = true;
                 if (_failedAction != null)
                 {
-                    // The retry is scheduled only when a failure callback was supplied.
-                    fNeedLoadTime = 0f;
-                    bNeedLoad = true;
                     _failedAction();
                 }
                 break;

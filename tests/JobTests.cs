@@ -104,6 +104,17 @@ public class JobTests : GameTest
         Assert.Equal("gunfire1", fire.clip.name);
         Assert.Contains("[vibration] light impact", Output.ToString());
         host.Release("readybg/GunSelectShow/1");
+
+        host.Drag(-2800f);
+        host.Wait(0.5f);
+        host.Press("readybg/GunSelectShow/17");
+        host.Wait(1f);
+        host.Release("readybg/GunSelectShow/17");
+        host.Wait(1f);
+        Spine.TrackEntry after = Component<SkeletonGraphic>(host, "readybg/GunSelectShow/17/gunAnim").AnimationState.GetCurrent(0);
+        Assert.Equal("idle", after.animation.name);
+        Assert.True(after.loop);
+        Assert.False(Component<ParticleSystem>(host, "readybg/GunSelectShow/17/gunAnim/particle").loop);
     }
 
     [Fact]

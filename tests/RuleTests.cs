@@ -260,4 +260,59 @@ public class RuleTests : GameTest
         Assert.Equal(1, Data.getOneGameGetCionCount100());
         Assert.Equal(1, Data.getOneGameGetCionCount200());
     }
+
+    [Fact]
+    public void FourVelocityBandsKeepAnAngleJustShortOfUpInItsOwnQuadrant()
+    {
+        Host host = StartGame();
+        Component<Gun>(host, "game/shake/guns/0").VelocityOneQuadrant =
+            new[] { new Vector2(800f, 300f), new Vector2(600f, 600f), new Vector2(300f, 900f), new Vector2(100f, 1200f) };
+        host.Click("readybg/playBtn");
+        Transform gun = host.Find("game/shake/guns/0");
+        gun.localEulerAngles = new Vector3(0f, 0f, 49f);   // the muzzle at 89 degrees, just short of straight up
+        float x = gun.localPosition.x;
+
+        Tap(host, "game/touch");
+        host.Wait(0.1f);
+
+        Assert.True(gun.localPosition.x < x, "x " + x + " to " + gun.localPosition.x);
+    }
+
+    [Fact]
+    public void ClearScreenRemovesBombsAndBlocksWithoutAHitAndABombAtZeroHealthCostsNothing()
+    {
+        Data.setClearScreenCount(1);
+        Host host = StartGame();
+        host.Click("readybg/playBtn");
+        var game = Component<MainGame>(host, "game");
+        Transform bg = host.Find("game/shake/bg0");
+        Transform gun = host.Find("game/shake/guns/0");
+        Func<int, Vector3, Transform> spawn = (type, at) =>
+        {
+            Transform obstacle = PathologicalGames.PoolManager.Pools["Obstacles"].Spawn(game.obsTransform[type], bg);
+            obstacle.localPosition = at - bg.localPosition;
+            return obstacle;
+        };
+        Func<int> hearts = () => Enumerable.Range(0, 5).Count(i => host.IsOpen("game/upUI/bloodlist/bloods/blood" + i));
+        Tap(host, "game/touch");
+        Transform bomb = spawn(2, new Vector3(400f, 0f));
+        Transform block = spawn(3, new Vector3(-400f, 0f));
+        int full = hearts();
+
+        host.Click("game/upUI/clearBtn");
+        Assert.False(bomb.gameObject.activeSelf);
+        Assert.False(block.gameObject.activeSelf);
+        Assert.Equal(full, hearts());
+        Assert.True(Component<Gun>(host, "game/shake/guns/0").getCurVerticalVelocity() > 0f);
+
+        for (int bombs = 0; bombs < 10 && hearts() > 0; bombs++)
+        {
+            spawn(2, gun.localPosition);
+            host.Wait(Host.FrameSeconds);
+        }
+        Assert.Equal(0, hearts());
+        spawn(2, gun.localPosition);
+        host.Wait(Host.FrameSeconds);
+        Assert.Equal(0, (int)Private(game, "gameCanUseBloodCount"));
+    }
 }
