@@ -302,7 +302,7 @@ public class Gun : MonoBehaviour {
 
 			Transform danke = PoolManager.Pools ["Obstacles"].Spawn (dankeTransForPool, transform.parent.parent);
 			danke.position = rectTranDanke.transform.position;
-			danke.GetComponent<Danke> ().Show ((int)gunType);
+			danke.GetComponent<Danke> ().Show (gunType);
 			// Flips casings horizontally when the gun's rotation lies between 140° and 320°,
 			// mirroring the ejection side.
 			float ans = (ownRectTransform.transform.localEulerAngles.z + 360f) % 360;
@@ -321,7 +321,7 @@ public class Gun : MonoBehaviour {
 			}
 			zidanObj.position = rectTranZidan.transform.position;
 			zidanObj.localEulerAngles = transform.localEulerAngles;
-			zidanObj.GetComponent<Zidan> ().Show ((int)gunType);
+			zidanObj.GetComponent<Zidan> ().Show (gunType);
 			transform.root.GetComponent<SoundMgr> ().PlayZidan (false);
 		}
 	}

@@ -115,7 +115,7 @@ public class MainGame : MonoBehaviour {
 					Transform tempTran=gameBgsRectTransform[i].GetChild(j);
 					if(tempTran.gameObject.activeInHierarchy){
 						Obstacle tempO = tempTran.GetComponent<Obstacle>();
-						RectTransform tempR=tempTran.GetComponent<RectTransform>();;
+						RectTransform tempR=tempTran.GetComponent<RectTransform>();
 						if(tempO!=null){
 							if(tempO.type==2||tempO.type==3){
 								float tempY=tempR.localPosition.y+tempTran.parent.GetComponent<RectTransform>().localPosition.y;
@@ -686,8 +686,8 @@ public class MainGame : MonoBehaviour {
 					{
 						tempG = gameBgsRectTransform[i].GetChild(j);
 						if(tempG.gameObject.activeInHierarchy){
-							Obstacle tempO=tempG.GetComponent<Obstacle>();;
-							RectTransform tempR=tempG.GetComponent<RectTransform>();;
+							Obstacle tempO=tempG.GetComponent<Obstacle>();
+							RectTransform tempR=tempG.GetComponent<RectTransform>();
 							if(tempO!=null){
 								float tempY=tempR.localPosition.y+tempG.parent.GetComponent<RectTransform>().localPosition.y;
 								// An obstacle is cleared only if its box overlaps the central
@@ -762,7 +762,7 @@ public class MainGame : MonoBehaviour {
 		trans.SetParent(transform);
 	}
 	public void TriggerBack(Transform colliderTransform,bool bReal=true){
-		Obstacle tempO=colliderTransform.GetComponent<Obstacle>();;
+		Obstacle tempO=colliderTransform.GetComponent<Obstacle>();
 		if(tempO==null){
 			// Height markers have no Obstacle. Touching one gives a single speed-up, and the
 			// "cutin" check stops a repeat trigger while it plays.
@@ -1162,8 +1162,8 @@ public class MainGame : MonoBehaviour {
 		float subY=ScreenHeight/MAX_X_GE;
 		// Cells are 1080/7 wide and 1920/12 tall, centred in the cell, with y running downward
 		// from the top of the background.
-		float xPos=(float)yGe*subX+subX/2f-Screenwidth/2;
-		float yPos=ScreenHeight/2-((float)xGe*subY+subY/2);
+		float xPos=yGe*subX+subX/2f-Screenwidth/2;
+		float yPos=ScreenHeight/2-(xGe*subY+subY/2);
         tran.localPosition = new Vector2(xPos, yPos);
         if (type == 4)
         {

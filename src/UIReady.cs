@@ -83,7 +83,7 @@ public class UIReady : MonoBehaviour
         // than zero means a later calendar day.
         if (timenow.CompareTo(DataMgr.getPtr().getLastLoginTime()) > 0)
         {
-            ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+            transform.root.GetComponent<SoundMgr>().PlayUIChange();
 
             //设置登录每天的奖励图标
             everydayLoginUI.gameObject.SetActive(true);
@@ -493,7 +493,7 @@ public class UIReady : MonoBehaviour
     {
         // The menu is hidden before the task panel is shown so the two panels never overlap.
         gameObject.SetActive(false);
-        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+        transform.root.GetComponent<SoundMgr>().PlayUIChange();
         DataTask[] dataTask = new DataTask[DataMgr.MAX_GUN_COUNT];
         taskUI.gameObject.SetActive(true);
         UpdateTaskCount();
@@ -524,7 +524,7 @@ public class UIReady : MonoBehaviour
     }
     public void AchievementBtn()
     {
-        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+        transform.root.GetComponent<SoundMgr>().PlayUIChange();
         achievementUI.gameObject.SetActive(true);
 
         // 31 slots cover ac0 through ac30; each entry is given the current progress value for its
@@ -591,7 +591,7 @@ public class UIReady : MonoBehaviour
     }
     public void SetBtn()
     {
-        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+        transform.root.GetComponent<SoundMgr>().PlayUIChange();
         setUI.gameObject.SetActive(true);
         setUI.Init();
 
@@ -604,7 +604,7 @@ public class UIReady : MonoBehaviour
     }
     public void ShopBtn()
     {
-        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+        transform.root.GetComponent<SoundMgr>().PlayUIChange();
         gameObject.SetActive(false);
         bool[] bHave = new bool[DataMgr.MAX_GUN_COUNT];
         for (int index = 0; index < DataMgr.MAX_GUN_COUNT; index++)
@@ -618,7 +618,7 @@ public class UIReady : MonoBehaviour
         // The menu is hidden and the banner is removed before the game starts. Index -1 means the
         // weapon currently selected.
         gameObject.SetActive(false);
-        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayStartGun();
+        transform.root.GetComponent<SoundMgr>().PlayStartGun();
 
 
         gameObject.SetActive(false);

@@ -18,7 +18,7 @@ public class UIShop : MonoBehaviour
         // The sibling "readybg" is shown again on close; Find returns null and this throws if it
         // is missing.
         transform.parent.Find("readybg").gameObject.SetActive(true);
-        ((UnityEngine.Transform)transform.root).GetComponent<SoundMgr>().PlayUIChange();
+        transform.root.GetComponent<SoundMgr>().PlayUIChange();
         gameObject.SetActive(false);
         //显示插屏广告
         int a = UnityEngine.Random.Range(0, 10);
