@@ -117,7 +117,7 @@ public class EverydayLoginReward : MonoBehaviour
                     DataMgr.getPtr().dataGun[DataGifts[index].GunID].setIsHave(1);
                     //统计--购买枪支 type=登录
                     TotalAdsSdkManager.Instance.umengSDK.BuyGun(DataGifts[index].GunID, BUYTYPE.LOGIN, 0);
-                    DataMgr.getPtr().setLoginGetGunCount((DataMgr.getPtr().getLoginGetGunCount() + 1));
+                    DataMgr.getPtr().setLoginGetGunCount(DataMgr.getPtr().getLoginGetGunCount() + 1);
                 }
                 else
                 {

@@ -71,9 +71,7 @@ class SoundMgr : MonoBehaviour
     public void PlayZidan(bool bloop = false)
     {
         // Plays only about half the calls, so rapid shots do not always trigger the shell sound.
-        int ranValue = Random.Range(0, 2);
-
-        if (ranValue == 1)
+        if (Random.Range(0, 2) == 1)
         {
             return;
         }

@@ -65,7 +65,7 @@ public class UIReady : MonoBehaviour
         }
         else
         {
-            StartOnlineDaojishi(14400 - ((int)(lLoadStartTime - DataMgr.getPtr().getLastOnlineAwardTime())));
+            StartOnlineDaojishi(14400 - (int)(lLoadStartTime - DataMgr.getPtr().getLastOnlineAwardTime()));
         }
 
         taskUI.gameObject.SetActive(false);
@@ -111,7 +111,7 @@ public class UIReady : MonoBehaviour
             }
 
             // The login panel takes a zero-based day index, so streak day 1 is passed as 0.
-            everydayLoginUI.Init(DataMgr.getPtr().getJINBI(), (logday - 1), (DataMgr.getPtr().dataGun[21].getIsHave() == 1), (DataMgr.getPtr().dataGun[30].getIsHave() == 1));
+            everydayLoginUI.Init(DataMgr.getPtr().getJINBI(), logday - 1, DataMgr.getPtr().dataGun[21].getIsHave() == 1, DataMgr.getPtr().dataGun[30].getIsHave() == 1);
         }
 
 
@@ -270,7 +270,7 @@ public class UIReady : MonoBehaviour
                        DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
                        DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
                        DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
-                       (DataMgr.getPtr().dataGun[index].getIsHave() == 1));
+                       DataMgr.getPtr().dataGun[index].getIsHave() == 1);
             }
             taskUI.Init(DataMgr.getPtr().getJINBI(), dataTask, DataMgr.getPtr().getBTaskGetAward());
         }
@@ -342,10 +342,9 @@ public class UIReady : MonoBehaviour
                    DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
                    DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
                    DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
-                   (DataMgr.getPtr().dataGun[index].getIsHave() == 1));
+                   DataMgr.getPtr().dataGun[index].getIsHave() == 1);
         }
-        int num = taskUI.GetFinishCount(dataTask);
-        finishAchievementCountText.text = num.ToString();
+        finishAchievementCountText.text = taskUI.GetFinishCount(dataTask).ToString();
     }
     /// <summary>
     /// Callback after the coin reward video; it grants 50 coins.
@@ -510,14 +509,13 @@ public class UIReady : MonoBehaviour
                    DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
                    DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
                    DataMgr.getPtr().dataGun[index].getMaxGunCollideSpeedUp(),
-                   (DataMgr.getPtr().dataGun[index].getIsHave() == 1));
+                   DataMgr.getPtr().dataGun[index].getIsHave() == 1);
         }
 
 
         taskUI.Init(DataMgr.getPtr().getJINBI(), dataTask, DataMgr.getPtr().getBTaskGetAward());
         //显示插屏广告
-        int a = UnityEngine.Random.Range(0, 10);
-        if (a > 3)
+        if (UnityEngine.Random.Range(0, 10) > 3)
         {
             TotalAdsSdkManager.Instance.ShowInterstitial(2);
         }
@@ -530,35 +528,35 @@ public class UIReady : MonoBehaviour
         // 31 slots cover ac0 through ac30; each entry is given the current progress value for its
         // kind.
         DataAchievement[] dataAchievement = new DataAchievement[31];
-        dataAchievement[(int)DataAchievement.Achievement.ac0] = new DataAchievement(((int)DataAchievement.Achievement.ac0), "Hit 100 ft", (DataMgr.getPtr().getMaxOneGameScore()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac1] = new DataAchievement(((int)DataAchievement.Achievement.ac1), "Hit 250 ft", (DataMgr.getPtr().getMaxOneGameScore()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac2] = new DataAchievement(((int)DataAchievement.Achievement.ac2), "Hit 1000 ft", (DataMgr.getPtr().getMaxOneGameScore()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac3] = new DataAchievement(((int)DataAchievement.Achievement.ac3), "Shoot 500 times", (DataMgr.getPtr().getAllFireCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac4] = new DataAchievement(((int)DataAchievement.Achievement.ac4), "Shoot 2000 times", (DataMgr.getPtr().getAllFireCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac5] = new DataAchievement(((int)DataAchievement.Achievement.ac5), "Shoot 5000 times", (DataMgr.getPtr().getAllFireCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac6] = new DataAchievement(((int)DataAchievement.Achievement.ac6), "Play 10 games", (DataMgr.getPtr().getAllGameCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac7] = new DataAchievement(((int)DataAchievement.Achievement.ac7), "Play 20 games", (DataMgr.getPtr().getAllGameCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac8] = new DataAchievement(((int)DataAchievement.Achievement.ac8), "Play 40 games", (DataMgr.getPtr().getAllGameCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac9] = new DataAchievement(((int)DataAchievement.Achievement.ac9), "Fire 10 vertical shots", (DataMgr.getPtr().getAllBestFireCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac10] = new DataAchievement(((int)DataAchievement.Achievement.ac10), "Fire 100 vertical shots", (DataMgr.getPtr().getAllBestFireCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac11] = new DataAchievement(((int)DataAchievement.Achievement.ac11), "Fire 1000 vertical shots", (DataMgr.getPtr().getAllBestFireCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac12] = new DataAchievement(((int)DataAchievement.Achievement.ac12), " ", (DataMgr.getPtr().getAllGetPowerCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac13] = new DataAchievement(((int)DataAchievement.Achievement.ac13), " ", (DataMgr.getPtr().getAllGetPowerCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac14] = new DataAchievement(((int)DataAchievement.Achievement.ac14), " ", (DataMgr.getPtr().getAllGetPowerCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac15] = new DataAchievement(((int)DataAchievement.Achievement.ac15), "Collect 1000 coins", (DataMgr.getPtr().getAllGetCoinCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac16] = new DataAchievement(((int)DataAchievement.Achievement.ac16), "Collect 5000 coins", (DataMgr.getPtr().getAllGetCoinCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac17] = new DataAchievement(((int)DataAchievement.Achievement.ac17), "Collect 10000 coins", (DataMgr.getPtr().getAllGetCoinCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac18] = new DataAchievement(((int)DataAchievement.Achievement.ac18), "Collect 50 coins in one game", (DataMgr.getPtr().getOneGameGetCionCount50()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac19] = new DataAchievement(((int)DataAchievement.Achievement.ac19), "Collect 100 coins in one game", (DataMgr.getPtr().getOneGameGetCionCount100()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac20] = new DataAchievement(((int)DataAchievement.Achievement.ac20), "Collect 200 coins in one game", (DataMgr.getPtr().getOneGameGetCionCount200()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac21] = new DataAchievement(((int)DataAchievement.Achievement.ac21), "open 15 gifts", (DataMgr.getPtr().getAllGetOnlineAward()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac22] = new DataAchievement(((int)DataAchievement.Achievement.ac22), "open 25 gifts", (DataMgr.getPtr().getAllGetOnlineAward()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac23] = new DataAchievement(((int)DataAchievement.Achievement.ac23), "open 50 gifts", (DataMgr.getPtr().getAllGetOnlineAward()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac24] = new DataAchievement(((int)DataAchievement.Achievement.ac24), "Play 3 days", (DataMgr.getPtr().getContinueDaysGame()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac25] = new DataAchievement(((int)DataAchievement.Achievement.ac25), "Play 7 days", (DataMgr.getPtr().getContinueDaysGame()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac26] = new DataAchievement(((int)DataAchievement.Achievement.ac26), "Play 15 days", (DataMgr.getPtr().getContinueDaysGame()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac27] = new DataAchievement(((int)DataAchievement.Achievement.ac27), "Hit booster 500 times", (DataMgr.getPtr().getAllGetSpeedUpCount()), 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac28] = new DataAchievement(((int)DataAchievement.Achievement.ac28), "Get weapon through daily gift", (DataMgr.getPtr().getLoginGetGunCount()), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac0] = new DataAchievement((int)DataAchievement.Achievement.ac0, "Hit 100 ft", DataMgr.getPtr().getMaxOneGameScore(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac1] = new DataAchievement((int)DataAchievement.Achievement.ac1, "Hit 250 ft", DataMgr.getPtr().getMaxOneGameScore(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac2] = new DataAchievement((int)DataAchievement.Achievement.ac2, "Hit 1000 ft", DataMgr.getPtr().getMaxOneGameScore(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac3] = new DataAchievement((int)DataAchievement.Achievement.ac3, "Shoot 500 times", DataMgr.getPtr().getAllFireCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac4] = new DataAchievement((int)DataAchievement.Achievement.ac4, "Shoot 2000 times", DataMgr.getPtr().getAllFireCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac5] = new DataAchievement((int)DataAchievement.Achievement.ac5, "Shoot 5000 times", DataMgr.getPtr().getAllFireCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac6] = new DataAchievement((int)DataAchievement.Achievement.ac6, "Play 10 games", DataMgr.getPtr().getAllGameCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac7] = new DataAchievement((int)DataAchievement.Achievement.ac7, "Play 20 games", DataMgr.getPtr().getAllGameCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac8] = new DataAchievement((int)DataAchievement.Achievement.ac8, "Play 40 games", DataMgr.getPtr().getAllGameCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac9] = new DataAchievement((int)DataAchievement.Achievement.ac9, "Fire 10 vertical shots", DataMgr.getPtr().getAllBestFireCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac10] = new DataAchievement((int)DataAchievement.Achievement.ac10, "Fire 100 vertical shots", DataMgr.getPtr().getAllBestFireCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac11] = new DataAchievement((int)DataAchievement.Achievement.ac11, "Fire 1000 vertical shots", DataMgr.getPtr().getAllBestFireCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac12] = new DataAchievement((int)DataAchievement.Achievement.ac12, " ", DataMgr.getPtr().getAllGetPowerCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac13] = new DataAchievement((int)DataAchievement.Achievement.ac13, " ", DataMgr.getPtr().getAllGetPowerCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac14] = new DataAchievement((int)DataAchievement.Achievement.ac14, " ", DataMgr.getPtr().getAllGetPowerCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac15] = new DataAchievement((int)DataAchievement.Achievement.ac15, "Collect 1000 coins", DataMgr.getPtr().getAllGetCoinCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac16] = new DataAchievement((int)DataAchievement.Achievement.ac16, "Collect 5000 coins", DataMgr.getPtr().getAllGetCoinCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac17] = new DataAchievement((int)DataAchievement.Achievement.ac17, "Collect 10000 coins", DataMgr.getPtr().getAllGetCoinCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac18] = new DataAchievement((int)DataAchievement.Achievement.ac18, "Collect 50 coins in one game", DataMgr.getPtr().getOneGameGetCionCount50(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac19] = new DataAchievement((int)DataAchievement.Achievement.ac19, "Collect 100 coins in one game", DataMgr.getPtr().getOneGameGetCionCount100(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac20] = new DataAchievement((int)DataAchievement.Achievement.ac20, "Collect 200 coins in one game", DataMgr.getPtr().getOneGameGetCionCount200(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac21] = new DataAchievement((int)DataAchievement.Achievement.ac21, "open 15 gifts", DataMgr.getPtr().getAllGetOnlineAward(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac22] = new DataAchievement((int)DataAchievement.Achievement.ac22, "open 25 gifts", DataMgr.getPtr().getAllGetOnlineAward(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac23] = new DataAchievement((int)DataAchievement.Achievement.ac23, "open 50 gifts", DataMgr.getPtr().getAllGetOnlineAward(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac24] = new DataAchievement((int)DataAchievement.Achievement.ac24, "Play 3 days", DataMgr.getPtr().getContinueDaysGame(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac25] = new DataAchievement((int)DataAchievement.Achievement.ac25, "Play 7 days", DataMgr.getPtr().getContinueDaysGame(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac26] = new DataAchievement((int)DataAchievement.Achievement.ac26, "Play 15 days", DataMgr.getPtr().getContinueDaysGame(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac27] = new DataAchievement((int)DataAchievement.Achievement.ac27, "Hit booster 500 times", DataMgr.getPtr().getAllGetSpeedUpCount(), 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac28] = new DataAchievement((int)DataAchievement.Achievement.ac28, "Get weapon through daily gift", DataMgr.getPtr().getLoginGetGunCount(), 0, Level.LOW, false);
 
 
         int getGunLimitCount = 0;
@@ -575,16 +573,15 @@ public class UIReady : MonoBehaviour
                 getGunCount++;
             }
         }
-        dataAchievement[(int)DataAchievement.Achievement.ac29] = new DataAchievement(((int)DataAchievement.Achievement.ac29), "Unlock all unique weapons", getGunLimitCount, 0, Level.LOW, false);
-        dataAchievement[(int)DataAchievement.Achievement.ac30] = new DataAchievement(((int)DataAchievement.Achievement.ac30), "Unlock all  weapons", getGunCount, 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac29] = new DataAchievement((int)DataAchievement.Achievement.ac29, "Unlock all unique weapons", getGunLimitCount, 0, Level.LOW, false);
+        dataAchievement[(int)DataAchievement.Achievement.ac30] = new DataAchievement((int)DataAchievement.Achievement.ac30, "Unlock all  weapons", getGunCount, 0, Level.LOW, false);
 
         achievementUI.Init(DataMgr.getPtr().getJINBI(), dataAchievement);
         gameObject.SetActive(false);
 
 
         //显示插屏广告
-        int a = UnityEngine.Random.Range(0, 10);
-        if (a > 3)
+        if (UnityEngine.Random.Range(0, 10) > 3)
         {
             TotalAdsSdkManager.Instance.ShowInterstitial(2);
         }
@@ -596,8 +593,7 @@ public class UIReady : MonoBehaviour
         setUI.Init();
 
         //显示插屏广告
-        int a = UnityEngine.Random.Range(0, 10);
-        if (a > 3)
+        if (UnityEngine.Random.Range(0, 10) > 3)
         {
             TotalAdsSdkManager.Instance.ShowInterstitial(2);
         }

@@ -23,8 +23,7 @@ public class UISet : MonoBehaviour
     {
         transform.root.GetComponent<SoundMgr>().PlayUIChange();
         //显示插屏广告
-        int a = UnityEngine.Random.Range(0, 10);
-        if (a > 3)
+        if (UnityEngine.Random.Range(0, 10) > 3)
         {
             TotalAdsSdkManager.Instance.ShowInterstitial(2);
         }
