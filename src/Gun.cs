@@ -100,14 +100,14 @@ public class Gun : MonoBehaviour {
 			// Each quadrant splits into VelocityOneQuadrant.Length equal bands of 90 / Length
 			// degrees, so the bands line up with the quadrants for any nonzero length. Example:
 			// length 3, angle 100 gives band 100/30 = 3.
-			int fRealType = (int)(fRealAnglar / (90f / VelocityOneQuadrant.Length));
+			int iRealType = (int)(fRealAnglar / (90f / VelocityOneQuadrant.Length));
 
 			// Clamps the top band so an angle just under 360 can't index past the table, which
 			// holds exactly Length*4 entries.
-			if (fRealType >= VelocityOneQuadrant.Length * 4 - 1)
-				fRealType = VelocityOneQuadrant.Length * 4 - 1;
+			if (iRealType >= VelocityOneQuadrant.Length * 4 - 1)
+				iRealType = VelocityOneQuadrant.Length * 4 - 1;
 			
-			speedV = allVelocity [fRealType];
+			speedV = allVelocity [iRealType];
 
 			// Spin direction depends only on the half of the circle the muzzle points into; the
 			// band table decides linear speed.

@@ -47,10 +47,10 @@ public class Obstacle : MonoBehaviour
 			{
 				fRotTime = 0;
 				//获取现在的图片是第几张图
-				var num = jinbiImage.sprite.name;
+				var spriteName = jinbiImage.sprite.name;
 				// Relies on every sprite name holding its frame index after the first underscore,
 				// e.g. "coin_3" gives 3; a name without an underscore or a number throws here.
-				int i = int.Parse(num.Split('_')[1]);
+				int i = int.Parse(spriteName.Split('_')[1]);
 				i += 1;
 				// Wraps past the last frame back to frame 0, so with 8 sprites the index runs 0 to
 				// 7 and repeats.

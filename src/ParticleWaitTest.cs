@@ -16,13 +16,13 @@ public class ParticleWaitTest : MonoBehaviour
 	{
 		SpawnPool particlesPool = PoolManager.Pools[particlesPoolName];
 		var prefab = particleSystemPrefab;
-		var prefabXform = particleSystemPrefab.transform.position;
+		var prefabPos = particleSystemPrefab.transform.position;
 		var prefabRot = particleSystemPrefab.transform.rotation;
 		
 		while (true)
 		{
 			yield return new WaitForSeconds(spawnInterval);
-			var emitter = particlesPool.Spawn(prefab, prefabXform,prefabRot);
+			var emitter = particlesPool.Spawn(prefab, prefabPos,prefabRot);
 			
 			// Polling every 3 seconds means an emitter that died just after a check holds the loop
 			// up to 3 seconds more.
@@ -38,7 +38,7 @@ public class ParticleWaitTest : MonoBehaviour
 			// 
 			// An alternative is to add a script on the foreground most object
 			// of your effect that despawns it after a time.
-			var particles = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			var particles = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// The 2-second delayed despawn matches the 2-second wait below, so this instance
 			// should be back in the pool before the next spawn.
 			particlesPool.Despawn(
@@ -50,7 +50,7 @@ public class ParticleWaitTest : MonoBehaviour
 			
 			// This ignores the return so we don't have to wait around for it
 			// to end.
-			particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			particlesPool.Spawn(prefab, prefabPos, prefabRot);
 		}
 	}
 }

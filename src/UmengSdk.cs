@@ -114,16 +114,16 @@ public class UmengSdk : MonoBehaviour
         if (DataMgr.getPtr().getUmeng(UMENG_TYPE.UMENG_LOAD) == false)
         {
             DataMgr.getPtr().setUmeng(UMENG_TYPE.UMENG_LOAD, true);
-            Dictionary<string, string> boolvalues = new Dictionary<string, string> {
+            Dictionary<string, string> firstLoadAttributes = new Dictionary<string, string> {
 			                                                                        { "type", "firstload" },
 			                                                                    };
-            Umeng.Analytics.Event("CompleteLoading", boolvalues, seconds);
+            Umeng.Analytics.Event("CompleteLoading", firstLoadAttributes, seconds);
         }
         // Sent on every call, including the first.
-        Dictionary<string, string> boolvalue = new Dictionary<string, string> {
+        Dictionary<string, string> attributes = new Dictionary<string, string> {
 			                                                                        { "type", "load" },
 			                                                                    };
-        Umeng.Analytics.Event("CompleteLoading", boolvalue, seconds);
+        Umeng.Analytics.Event("CompleteLoading", attributes, seconds);
 
     }
     //首次请求广告视频
@@ -151,10 +151,10 @@ public class UmengSdk : MonoBehaviour
     //游戏结束报分
     public void GameOverScore(int score)
     {
-        Dictionary<string, string> boolvalues = new Dictionary<string, string> {
+        Dictionary<string, string> attributes = new Dictionary<string, string> {
 			                                                                        { "type", "score" },
 			                                                                    };
         // The score goes out as the event's numeric value.
-        Umeng.Analytics.Event("GameOverScore", boolvalues, score);
+        Umeng.Analytics.Event("GameOverScore", attributes, score);
     }
 }
